@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class AlphaFader : MonoBehaviour {
+	public void FadeIn() {
+		gameObject.SetActive(true);
+	}
+
+	public void FadeOut() {
+		gameObject.SetActive(false);
+	}
+}

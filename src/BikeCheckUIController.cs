@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class BikeCheckUIController : Singletone<BikeCheckUIController> {
+	public void EnableUI(bool enable) {
+		gameObject.SetActive(enable);
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class FPSCounter : Singletone<FPSCounter> {
+	public void Init() {
+		Debug.Log("+++ FPSCounter Init");
+		gameObject.SetActive(true);
+	}
+}

@@ -1,0 +1,3 @@
+public class NonMonoSingleton<T> where T : new() {
+	public static T Instance { get; } = new T();
+}

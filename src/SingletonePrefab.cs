@@ -1,0 +1,4 @@
+using UnityEngine;
+
+public class SingletonePrefab<T> : Singletone<T> where T : MonoBehaviour {
+}

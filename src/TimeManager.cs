@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public static class TimeManager {
+	public static void SetTimeScale(float scale, bool force) {
+		Time.timeScale = scale;
+	}
+}

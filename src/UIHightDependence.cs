@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class UIHightDependence : MonoBehaviour {
+	public Rect InitialRect;
+}

@@ -32,6 +32,7 @@ public class GamePlayController : Singletone<GamePlayController> {
 		IsDead = false;
 		IsRaceStarted = false;
 		WasQuickRestart = false;
+		TimeManager.SetTimeScale(1, true);
 		OnRestartAction();
 	}
 

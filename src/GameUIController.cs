@@ -361,9 +361,7 @@ public void PlayClickSound ()
 	{	
 		Debug.Log("+++ Pause");
 		_IsPaused = true;
-		// The time scale stays at 1 while paused; the pause is carried by _IsPaused, the menu and
-		// the paused replay recording instead.
-		TimeManager.SetTimeScale(1, false);
+		TimeManager.SetTimeScale(0, false);
 		
 		GameMenu.SetActive(true);
 		
@@ -608,18 +606,26 @@ public void PlayClickSound ()
 	
 	private void GoFacebookWinScreen() {
 		Debug.Log("+++ GoFacebookWinScreen");
+		social_type = share_type.FACEBOOK;
+		Singletone<ScreenShotMaker>.Instance.GetScreenshot(true);
 	}
 
 	private void GoTwitterWinScreen() {
 		Debug.Log("+++ GoTwitterWinScreen");
+		social_type = share_type.TWITTER;
+		Singletone<ScreenShotMaker>.Instance.GetScreenshot(true);
 	}
 
 	private void GoGooglePlusWinScreen() {
 		Debug.Log("+++ GoGooglePlusWinScreen");	
+		social_type = share_type.GPLUS;
+		Singletone<ScreenShotMaker>.Instance.GetScreenshot(true);
 	}
 	
 	private void GoInstagramWinScreen() {
 		Debug.Log("+++ GoInstagramWinScreen");
+		social_type = share_type.INSTA;
+		Singletone<ScreenShotMaker>.Instance.GetScreenshot(true);
 	}
 	#endregion
 	#endregion Social
@@ -770,9 +776,6 @@ public void PlayClickSound ()
 	}
 	
 	private void OnWinScreenShotMaker(Texture2D img) {
-		// Unsubscribes after the first win screenshot, so each later share needs a new
-		// subscription before the next screenshot arrives.
-		Singletone<ScreenShotMaker>.Instance.OnWinScreenshotReady -= OnWinScreenShotMaker;
 		WinScreenshot = img;
 		
 		switch(social_type) {

@@ -5,7 +5,7 @@ public class TrackBlockTemplate {
 	public int FirstTrackIndex;
 }
 
-public class UnlockController : MonoBehaviour {
+public class UnlockController : Singletone<UnlockController> {
 	public static event System.Action<TrackBlockTemplate> ActionBlockUnlocked = delegate {};
 
 	public void UnlockBlock(int firstTrackIndex) {

@@ -1,6 +1,7 @@
 // Stand-ins for the ad SDKs (Adunion4Unity, AdVedioCallBack and the ST_AdMediationController wrapper),
 // the analytics wrapper ST_AnalyticManager and the social-action tracker WS_SocialAction.
-// They print what the service would do; a video is always watched to its end.
+// They print what the service would do; a video is always watched to its end,
+// on a later frame of the clock.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,7 +13,6 @@ public class Adunion4Unity : SA_Singleton<Adunion4Unity> {
 
 	public void ShowVideoAd(string placementId) {
 		Debug.Log("Adunion4Unity ShowVideoAd " + placementId);
-		// The SDK's native callback comes on a later frame.
 		Invoke("VideoEnded", 0);
 	}
 
@@ -36,10 +36,17 @@ public class AdVedioCallBack {
 
 public class ST_AdMediationController : SA_Singleton<ST_AdMediationController> {
 	public static event Action AdClosed = delegate {};
+	private AdRewardTemplate Reward;
 
+	// The video is watched to its end on a later frame.
 	public void StartVideoAd(AdRewardTemplate reward, string placement) {
-		Debug.Log("ST_AdMediationController video watched " + placement);
-		reward.Give();
+		Debug.Log("ST_AdMediationController StartVideoAd " + placement);
+		Reward = reward;
+		Invoke("VideoClosed", 0);
+	}
+
+	private void VideoClosed() {
+		Reward.Give();
 		AdClosed();
 	}
 }

@@ -16,6 +16,7 @@ namespace UnityEngine {
 				Object.Destroy(obj);
 			}
 			Pending.Clear();
+			Now = 0;
 			Time.timeScale = 1;
 		}
 
@@ -64,7 +65,7 @@ namespace UnityEngine {
 			}
 			obj.destroyed = true;
 			GameObject gameObject = obj as GameObject;
-			if(gameObject != null) {
+			if(obj is GameObject) {
 				World.Objects.Remove(gameObject);
 				foreach(Component c in gameObject.components.ToArray()) {
 					Destroy(c);

@@ -635,9 +635,9 @@ public void PlayClickSound ()
 		
 		var popupTpl = SA_Singleton<PopUpConfig>.instance.GetPopUpTemplate(PopUp.no_efforts_left);
 		popupTpl.CloseByAnyClick = false;
-		// Shows the coin price on the first button; the popup template is changed in place before
-		// it is shown.
-		popupTpl.Buttons[0].AdditiveText = NonMonoSingleton<DailyChallengeConfig>.Instance.GetCurrentDailyChallengeTpl.CoinsToRestore.ToString();
+		// Shows the coin price on the "restore for coins" button; the popup template is changed in
+		// place before it is shown.
+		popupTpl.Buttons[1].AdditiveText = NonMonoSingleton<DailyChallengeConfig>.Instance.GetCurrentDailyChallengeTpl.CoinsToRestore.ToString();
 		
 		Singletone<PopUpController>.Instance.ShowPopUp(popupTpl, HandlePopUpDailyNoEfforts);
 		// Freezes the game behind the popup; every exit path (exit, ad restart, coin restore) sets
@@ -734,10 +734,8 @@ public void PlayClickSound ()
 		
 		switch(buttonId) {
 		case -1 :
-				// FirstTrackIndex looks 1-based here, so 1 is subtracted to get the track template
-				// index, e.g. FirstTrackIndex 5 loads template 4. Only button id -1 loads a track;
-				// every other id just closes the popup.
-				var trackToLoad = NonMonoSingleton<TracksConfig>.Instance.GetTrackTemplate(NewUnlockedBlock.FirstTrackIndex - 1);	
+				// Only button id -1 loads a track; every other id just closes the popup.
+				var trackToLoad = NonMonoSingleton<TracksConfig>.Instance.GetTrackTemplate(NewUnlockedBlock.FirstTrackIndex);	
 				SA_Singleton<LevelLoader>.instance.LoadTrack(trackToLoad);
 			break;
 		 default :

@@ -756,13 +756,13 @@ public void PlayClickSound ()
 		
 		// Screen aspect as height over width, e.g. 1080/1920 = 0.5625, so a 400-wide rect gets a
 		// height of 225 to match the screenshot's proportions.
-		var height = ((float)Screen.height)/((float)Screen.width);
+		var aspect = (float)Screen.height/Screen.width;
 		
 		var rectHeightDependence = ScreenshotImage.gameObject.GetComponent<UIHightDependence>();
 		rectHeightDependence.InitialRect = new Rect(rectHeightDependence.InitialRect.x,
 														rectHeightDependence.InitialRect.y,
 														rectHeightDependence.InitialRect.width,
-														rectHeightDependence.InitialRect.width*height);
+														rectHeightDependence.InitialRect.width*aspect);
 		
 		ScreenshotPanel.SetActive(true);
 		SetScreenshotPanelAnimation(true);

@@ -324,8 +324,7 @@ public void PlayClickSound ()
 	
 	private void ShowDailyWinScreen() {
 		DailyWinScreen.SetActive(true);
-		var winScreen = DailyWinScreen.GetComponent<DailyWinScreen>();
-		winScreen.BeginAction();
+		DailyWinScreen.GetComponent<DailyWinScreen>().BeginAction();
 	}
 	
 	private void ShowMultiplayerWinScreen() {
@@ -333,16 +332,13 @@ public void PlayClickSound ()
 
 		MultiplayerWinScreen.SetActive(true);
 
-		var winScreen = MultiplayerWinScreen.GetComponent<MultiplayerWinScreen>();
-	
-		Singletone<GamePlayController>.Instance.MultiplayerController.FillUpWinScreen(winScreen);
+		Singletone<GamePlayController>.Instance.MultiplayerController.FillUpWinScreen(MultiplayerWinScreen.GetComponent<MultiplayerWinScreen>());
 	}
 	//WIN!!!
 	private void ShowSingleWinScreen ()
 	{
 		WinScreen.SetActive(true);
-		var winScreen = WinScreen.GetComponent<NewWinScreen>();
-		winScreen.SetAllValues();
+		WinScreen.GetComponent<NewWinScreen>().SetAllValues();
 		
 		
 		Invoke("RateUs", 2.5f);
@@ -559,8 +555,7 @@ public void PlayClickSound ()
 
 	#region RateIt
 	private void SetScreenshotPanelAnimation(bool visible) {
-		Animator anim = ScreenshotPanel.GetComponent<Animator>();
-		anim.SetBool("Visible", visible);
+		ScreenshotPanel.GetComponent<Animator>().SetBool("Visible", visible);
 	}
 	#endregion
 
@@ -735,8 +730,7 @@ public void PlayClickSound ()
 		switch(buttonId) {
 		case -1 :
 				// Only button id -1 loads a track; every other id just closes the popup.
-				var trackToLoad = NonMonoSingleton<TracksConfig>.Instance.GetTrackTemplate(NewUnlockedBlock.FirstTrackIndex);	
-				SA_Singleton<LevelLoader>.instance.LoadTrack(trackToLoad);
+				SA_Singleton<LevelLoader>.instance.LoadTrack(NonMonoSingleton<TracksConfig>.Instance.GetTrackTemplate(NewUnlockedBlock.FirstTrackIndex));
 			break;
 		 default :
 		break;
@@ -832,8 +826,7 @@ public void PlayClickSound ()
 		TitRightReleace();
 		TitlLeftReleace();
 
-		Animator[] anims = GetComponentsInChildren<Animator>();
-		foreach (Animator anim in anims) {
+		foreach (Animator anim in GetComponentsInChildren<Animator>()) {
 			anim.SetBool("Normal", true);
 		}
 		

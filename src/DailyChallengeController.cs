@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class DailyChallengeController : Singletone<DailyChallengeController> {
-	private const int MAX_EFFORTS = 4;
+	public const int MAX_EFFORTS = 4;
 
 	public int GetEfforts() {
 		return Singletone<PlayerData>.Instance.DailyEfforts;

@@ -16,5 +16,5 @@ public class PlayerData : Singletone<PlayerData> {
 	public int CurrentMultiplayerEfforts;
 	public int Coins;
 	public int Helmets;
-	public int DailyEfforts = 4;
+	public int DailyEfforts = DailyChallengeController.MAX_EFFORTS;
 }

@@ -26,10 +26,9 @@ public class PopUpController : Singletone<PopUpController> {
 
 	// A click on the popup: the pressed button's index in Buttons, or -1 outside them.
 	public void Click(int button) {
-		Action<int> callback = Callback;
 		if(Current.CloseByAnyClick) {
 			DismissPopUp();
 		}
-		callback(button);
+		Callback(button);
 	}
 }
